@@ -2,11 +2,8 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 
 namespace ColorAssembler
 {
@@ -24,7 +21,7 @@ namespace ColorAssembler
         /// color must hold at least three entries, read as R, G and B. Visible values are drawn at
         /// twice the logical level.
         /// </summary>
-        public ItemVolume(Vector2 initialPosition, int[] color)
+        public ItemVolume(Vector2 initialPosition, params int[] color)
             : base(initialPosition)
         {
             //Cargar gráficos correspondientes
