@@ -405,7 +405,7 @@ namespace ColorAssembler
                 {
                     // During menu or exit fades, music is scaled down as the screen darkens. At
                     // fadeOpacity 0.5 it plays at half of MusicVolume/7.
-                    MediaPlayer.Volume = (1 - fadeOpacity) * (GameInterface.MusicVolume / 7);
+                    MediaPlayer.Volume = (1 - fadeOpacity) * (GameInterface.MusicVolume / 7f);
                 }
             }
             

@@ -103,7 +103,7 @@ namespace ColorAssembler
                 // Counts down from 1000 ms once a level is picked; the volume scales linearly from
                 // MusicVolume / 7 down to zero, e.g. 250 ms left gives a quarter of that level.
                 startTimer -= (float)GameServices.time.ElapsedGameTime.TotalMilliseconds;
-                MediaPlayer.Volume = GameInterface.MusicVolume / 7 * (startTimer / 1000);
+                MediaPlayer.Volume = GameInterface.MusicVolume / 7f * (startTimer / 1000);
 
                 // Starts the game only after the countdown passes zero, so the music fade and the
                 // screen fade both finish first.
