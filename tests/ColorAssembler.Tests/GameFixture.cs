@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
 namespace ColorAssembler.Tests
@@ -44,7 +46,7 @@ namespace ColorAssembler.Tests
     /// <summary>
     /// Starts games under Xvfb one after another on one thread: MonoGame binds its graphics to the
     /// first thread that uses them, and Mesa can't take SDL being shut down and started again in
-    /// one process, so an ended game is left undisposed. Input goes through the X server (XTest),
+    /// one process, so an ended game is left as it is. Input goes through the X server (XTest),
     /// where the game reads it.
     /// </summary>
     public class GameFixture
@@ -52,6 +54,8 @@ namespace ColorAssembler.Tests
         public TestGame game;
         public string home;
         readonly BlockingCollection<Action> starts = new BlockingCollection<Action>();
+        // Ended games stay referenced: finalized, they would destroy windows that Mesa still draws to.
+        readonly List<TestGame> games = new List<TestGame>();
         ManualResetEventSlim stopped;
 
         public GameFixture()
@@ -89,6 +93,7 @@ namespace ColorAssembler.Tests
                 try
                 {
                     game = new TestGame();
+                    games.Add(game);
                     ready.Set();
                     game.Run();
                 }
@@ -133,17 +138,27 @@ namespace ColorAssembler.Tests
             }
         }
 
-        /// <summary>Moves the pointer over a point of the 1920 x 1080 layout and clicks there.</summary>
-        public void Click(Vector2 layoutPosition)
+        /// <summary>Moves the pointer over a point of the 1920 x 1080 layout.</summary>
+        public void Pointer(Vector2 layoutPosition)
         {
             var bounds = Run(() => game.Window.ClientBounds);
             var scale = GameInterface.resolutionScale;
-            XTestFakeMotionEvent(Display, -1, bounds.X + (int)(layoutPosition.X * scale), bounds.Y + (int)(layoutPosition.Y * scale), 0);
-            Send(() => XTestFakeButtonEvent(Display, 1, 1, 0));
-            Send(() => XTestFakeButtonEvent(Display, 1, 0, 0));
+            Send(() => XTestFakeMotionEvent(Display, -1, bounds.X + (int)Math.Round(layoutPosition.X * scale), bounds.Y + (int)Math.Round(layoutPosition.Y * scale), 0));
         }
 
-        /// <summary>Presses and releases a key, given as an X keysym (0xff1b is Escape).</summary>
+        public void Button(bool down)
+        {
+            Send(() => XTestFakeButtonEvent(Display, 1, down ? 1 : 0, 0));
+        }
+
+        public void Click(Vector2 layoutPosition)
+        {
+            Pointer(layoutPosition);
+            Button(true);
+            Button(false);
+        }
+
+        /// <summary>Presses and releases a key, given as an X keysym.</summary>
         public void Key(int keysym)
         {
             uint keycode = XKeysymToKeycode(Display, (IntPtr)keysym);
@@ -151,9 +166,29 @@ namespace ColorAssembler.Tests
             Send(() => XTestFakeKeyEvent(Display, keycode, 0, 0));
         }
 
+        public const int Escape = 0xff1b;
+
+        /// <summary>A drag as the game makes it: pick up, follow the pointer to a point, drop.</summary>
+        internal void Drag(Item item, Vector2 to)
+        {
+            Run(() =>
+            {
+                item.PickUp();
+                item.position = to;
+                item.Drag();
+                item.Drop();
+            });
+        }
+
+        /// <summary>The sound effects playing now, in the order they started.</summary>
+        internal static List<SoundEffectInstance> Sounds
+        {
+            get { return Field<List<SoundEffectInstance>>(typeof(GameInterface), "soundInstances"); }
+        }
+
         void Send(Action input)
         {
-            Frames(2);
+            Frames(1);
             input();
             XSync(Display, 0);
             Thread.Sleep(20);
