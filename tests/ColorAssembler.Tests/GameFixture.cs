@@ -108,6 +108,11 @@ namespace ColorAssembler.Tests
 
         public bool Exited { get { return stopped.IsSet; } }
 
+        public bool WaitForExit(int milliseconds)
+        {
+            return stopped.Wait(milliseconds);
+        }
+
         public T Run<T>(Func<T> job)
         {
             T result = default(T);
@@ -118,7 +123,8 @@ namespace ColorAssembler.Tests
                 try { result = job(); } catch (Exception e) { failure = e; }
                 done.Set();
             });
-            if (!done.Wait(60000)) throw new TimeoutException("the game ran no job");
+            WaitHandle.WaitAny(new[] { done.WaitHandle, stopped.WaitHandle }, 60000);
+            if (!done.IsSet) throw new TimeoutException(Exited ? "the game has ended" : "the game ran no job");
             if (failure != null) throw new Exception("the job failed", failure);
             return result;
         }
@@ -128,14 +134,14 @@ namespace ColorAssembler.Tests
             Run(() => { job(); return 0; });
         }
 
-        /// <summary>Runs frames of the given length, letting SDL pump its events between them.</summary>
+        /// <summary>Runs frames of the given length one after another.</summary>
         public void Frames(int count, double milliseconds = 16)
         {
-            for (int i = 0; i < count && !Exited; i++)
+            Run(() =>
             {
-                Run(() => game.Step(milliseconds));
-                Thread.Sleep(2);
-            }
+                for (int i = 0; i < count; i++)
+                    game.Step(milliseconds);
+            });
         }
 
         /// <summary>Moves the pointer over a point of the 1920 x 1080 layout.</summary>
@@ -156,6 +162,13 @@ namespace ColorAssembler.Tests
             Pointer(layoutPosition);
             Button(true);
             Button(false);
+        }
+
+        /// <summary>Clicks a menu button and lets the panels slide to the screen it opens.</summary>
+        public void Press(Vector2 button)
+        {
+            Click(button);
+            Frames(10, 300);
         }
 
         /// <summary>Presses and releases a key, given as an X keysym.</summary>
@@ -186,12 +199,14 @@ namespace ColorAssembler.Tests
             get { return Field<List<SoundEffectInstance>>(typeof(GameInterface), "soundInstances"); }
         }
 
+        /// <summary>Sends input between frames; SDL takes it in between two turns of the game loop.</summary>
         void Send(Action input)
         {
             Frames(1);
             input();
             XSync(Display, 0);
             Thread.Sleep(20);
+            Run(() => 0);
             Frames(3);
         }
 
