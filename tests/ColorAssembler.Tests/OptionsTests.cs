@@ -99,6 +99,11 @@ namespace ColorAssembler.Tests
             fixture.Frames(1);
             fixture.Drag(resolution, resolution.position);
             Assert.Equal(new Vector2(1280, 720), GameServices.resolution);
+            fixture.Click(Options.position + new Vector2(760, 600));
+            Assert.Equal(new Vector2(1024, 576), GameServices.resolution);
+
+            fixture.Drag(resolution, resolution.position);
+            Assert.Equal(new Vector2(1280, 720), GameServices.resolution);
             fixture.Frames(17, 450);
             Assert.Equal(new Vector2(1280, 720), GameServices.resolution);
             fixture.Frames(1, 450);
