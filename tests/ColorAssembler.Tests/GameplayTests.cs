@@ -47,13 +47,14 @@ namespace ColorAssembler.Tests
         {
             var items = Level(3);
             Item red = items[0], mixer = items[2];
-            int connectSounds = fixture.Run(() => GameFixture.Sounds.Count(s => Math.Abs(s.Volume - 0.9f * 5 / 7) < 0.001f));
+            Func<int> connectSounds = () => fixture.Run(() => GameFixture.Sounds.Count(s => Math.Abs(s.Volume - 0.9f * 5 / 7) < 0.001f));
+            int before = connectSounds();
 
             fixture.Drag(red, mixer.position - new Vector2(250, 0));
 
             Assert.Same(mixer, red.outConnection.target);
             Assert.Contains(red.outConnection, mixer.connections);
-            Assert.Equal(connectSounds + 1, fixture.Run(() => GameFixture.Sounds.Count(s => Math.Abs(s.Volume - 0.9f * 5 / 7) < 0.001f)));
+            Assert.Equal(before + 1, connectSounds());
             var link = red.outConnection;
 
             fixture.Click((red.position + mixer.position) / 2);
