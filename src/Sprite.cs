@@ -101,14 +101,15 @@ namespace ColorAssembler
         }
 
         /// <summary>
-        /// x and y are screen coordinates inside the bounds. The whole source region is read on
-        /// every call, so this is costly when called per frame.
+        /// x and y are screen coordinates inside the bounds, which are mapped onto the source at
+        /// any scale. The whole source region is read on every call, so this is costly when called
+        /// per frame.
         /// </summary>
         public Color GetPixelColor(int x, int y)
         {
             Color[] colors = new Color[source.Height*source.Width];
             texture.GetData<Color>(0, source, colors, 0, source.Width * source.Height);
-            return colors[x - size.X + (y - size.Y) * source.Width];
+            return colors[(x - size.X) * source.Width / size.Width + (y - size.Y) * source.Height / size.Height * source.Width];
         }
     }
 }

@@ -253,6 +253,21 @@ namespace ColorAssembler.Tests
         }
 
         [Fact]
+        public void AScaledSpriteReadsItsPixelsUpToTheFarCornerOfItsBounds()
+        {
+            fixture.Run(() =>
+            {
+                var sprite = new Sprite(GameInterface.content);
+                sprite.Scale = 2;
+                sprite.ChangeContent("Glare");
+                sprite.Position = new Vector2(960, 540);
+                var bounds = sprite.Size;
+
+                sprite.GetPixelColor(bounds.Right - 1, bounds.Bottom - 1);
+            });
+        }
+
+        [Fact]
         public void TenMinutesOnALevelUnlockTheNextAndSaveItOnce()
         {
             fixture.Frames(10, 60000);
