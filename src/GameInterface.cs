@@ -272,6 +272,7 @@ namespace ColorAssembler {
             foreach (SoundEffectInstance sound in soundInstances.ToArray()) {
                 if (sound.State == SoundState.Stopped) {
                     soundInstances.Remove(sound);
+                    sound.Dispose();
                 }
             }
         }
