@@ -194,10 +194,10 @@ namespace ColorAssembler
                     inputs.Add(items.IndexOf(item));
                 }
             }
-            bool found = false;
-            while (!found)
+            bool found = false, end = false;
+            while (!found && !end)
             {
-                found = true;
+                end = true;
                 bool tooMany = false;
                 // Slot 0 stands for "no connection", so it gets a large budget (50) and never
                 // trips the too-many check. The other slots follow the same order as inputs.
@@ -213,11 +213,11 @@ namespace ColorAssembler
                 {
                     if (connect != inputs.Count - 1)
                     {
-                        found = false;
+                        end = false;
                         break;
                     }
                 }
-                if (found)
+                if (end)
                 {
                     Console.WriteLine("End");
                 }
