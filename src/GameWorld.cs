@@ -383,7 +383,7 @@ namespace ColorAssembler
                 menuFade = !menuFade;
                 // An item held when the menu toggles is dropped, because releases are not handled
                 // while menuFade is set.
-                if (dragged != null) { dragged.Drop(); }
+                if (dragged != null) { dragged.Drop(); dragged = null; }
             }
             MouseController.SpaceRelease();
             unlockTimer += (float)GameServices.time.ElapsedGameTime.TotalMilliseconds;
