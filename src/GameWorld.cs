@@ -463,6 +463,8 @@ namespace ColorAssembler
                 if (buttonOpacity > 0)
                 {
                     buttonOpacity -= (float)GameServices.time.ElapsedGameTime.TotalSeconds;
+                    // As the pause menu fades out, the music comes back up with the screen.
+                    MediaPlayer.Volume = (1 - Math.Max(fadeOpacity, 0)) * (GameInterface.MusicVolume / 7f);
                 }
             }
 
