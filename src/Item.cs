@@ -445,7 +445,7 @@ namespace ColorAssembler
             GameInterface.glareColor.Parameters["position2"].SetValue(position + background2Position);
             GameInterface.glareColor.Parameters["lightColor"].SetValue(
                 new Vector4(this.Color.R / 256f, this.Color.G / 256f, this.Color.B / 256f, 0));
-            GameInterface.glareColor.Parameters["size"].SetValue((Int32)700);
+            GameInterface.glareColor.Parameters["size"].SetValue(700);
             GameInterface.glareColor.CurrentTechnique.Passes[0].Apply();
 
             glare.Draw();
@@ -469,11 +469,11 @@ namespace ColorAssembler
 
             // A new unseeded Random each frame gives the selection ring a flicker between 0.70 and
             // 0.99 of full brightness.
-            Random rando = new Random();
-            float randoFloat = rando.Next(70, 100) * 0.01f;
+            Random random = new Random();
+            float flicker = random.Next(70, 100) * 0.01f;
 
-            selection.Draw(new Color(visibleR * (1 - selection.Scale) * randoFloat / 8f, visibleG * (1 - selection.Scale) * randoFloat / 8f,
-                                visibleB * (1 - selection.Scale) * randoFloat / 8f, (1 - selection.Scale) * randoFloat));
+            selection.Draw(new Color(visibleR * (1 - selection.Scale) * flicker / 8f, visibleG * (1 - selection.Scale) * flicker / 8f,
+                                visibleB * (1 - selection.Scale) * flicker / 8f, (1 - selection.Scale) * flicker));
 
 
             if (active)
