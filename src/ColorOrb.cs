@@ -64,17 +64,16 @@ namespace ColorAssembler
 
             this.graphics = new Sprite(this.parent.Content);
 
-            // Colour index 1 uses Orb3 and 2 uses Orb2; the texture names do not follow the index
-            // order.
+            // Green uses Orb3 and blue uses Orb2; the texture names do not follow the index order.
             switch (this.color)
             {
-                case 0:
+                case Red:
                     this.graphics.ChangeContent("Orb1");
                     break;
-                case 1:
+                case Green:
                     this.graphics.ChangeContent("Orb3");
                     break;
-                case 2:
+                case Blue:
                     this.graphics.ChangeContent("Orb2");
                     break;
             }
