@@ -14,7 +14,7 @@ namespace ColorAssembler
         Sprite highlightCircle1, highlightCircle2;
         Sprite shockwave;
 
-        float endHightlighIntensity;
+        float endHighlightIntensity;
 
         public Goal(Vector2 initialPosition, int[] color) : base(initialPosition)
         {
@@ -98,11 +98,11 @@ namespace ColorAssembler
 
             if (IsFocused() && GameInterface.gameWorld.victory)
             {
-                endHightlighIntensity += (0.8f - endHightlighIntensity) * (float)GameServices.time.ElapsedGameTime.TotalSeconds * 5f;
+                endHighlightIntensity += (0.8f - endHighlightIntensity) * (float)GameServices.time.ElapsedGameTime.TotalSeconds * 5f;
             }
             else
             {
-                endHightlighIntensity -= endHightlighIntensity * (float)GameServices.time.ElapsedGameTime.TotalSeconds * 5f;
+                endHighlightIntensity -= endHighlightIntensity * (float)GameServices.time.ElapsedGameTime.TotalSeconds * 5f;
             }
 
             base.Update();
@@ -132,8 +132,8 @@ namespace ColorAssembler
         {
             base.Draw();
 
-            graphics.Draw(new Color(endHightlighIntensity, endHightlighIntensity,
-                            endHightlighIntensity, endHightlighIntensity));
+            graphics.Draw(new Color(endHighlightIntensity, endHighlightIntensity,
+                            endHighlightIntensity, endHighlightIntensity));
             
             if(GameInterface.gameWorld.victory || highlightCircle1.Scale < 1.95f)
                 highlightCircle1.Draw(this.Color * (1 - highlightCircle1.Scale * 0.5f));
