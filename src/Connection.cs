@@ -173,10 +173,10 @@ namespace ColorAssembler
                 t = 1;
             }
 
-            Vector2 arrest = this.origin.position + (t * (this.target.position - this.origin.position));
+            Vector2 closestPoint = this.origin.position + (t * (this.target.position - this.origin.position));
 
             // The cursor counts as on the line within 15 pixels of the segment.
-            return Vector2.Distance(arrest, MouseController.MousePosition) < 15;
+            return Vector2.Distance(closestPoint, MouseController.MousePosition) < 15;
         }
 
         /// <summary>
