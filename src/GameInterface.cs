@@ -71,8 +71,8 @@ namespace ColorAssembler {
             try {
                 // The stream is opened only to probe that the file exists. If it can't be opened,
                 // defaults are applied and written, so LoadSettings below always finds a file.
-                FileStream fileStream0 = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/settings.txt", FileMode.Open);
-                fileStream0.Close();
+                FileStream fileStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/settings.txt", FileMode.Open);
+                fileStream.Close();
             } catch {
                 // Tries the desktop mode first. ChangeGraphics falls back to
                 // supportedResolutions[0] if the game doesn't list that mode.
@@ -92,8 +92,8 @@ namespace ColorAssembler {
             // Must exist before LoadProgress, which appends to it.
             finishedLevels = new List<byte>();
             try {
-                FileStream fileStream0 = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/save", FileMode.Open);
-                fileStream0.Close();
+                FileStream fileStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/save", FileMode.Open);
+                fileStream.Close();
             } catch {
                 unlockedLevel = 0;
                 SaveProgress();
@@ -248,14 +248,14 @@ namespace ColorAssembler {
             if (sound.Equals(soundSelect) || sound.Equals(soundDeselect)) {
                 multiplier = 0.7f;
             }
-            SoundEffectInstance temp = sound.CreateInstance();
-            temp.Play();
-            temp.Volume = (float)soundVolume / 7 * multiplier;
+            SoundEffectInstance instance = sound.CreateInstance();
+            instance.Play();
+            instance.Volume = (float)soundVolume / 7 * multiplier;
             Random rand = new Random();
             // Next(-100, 100) yields -100 to 99, so pitch ranges from -0.2 to 0.198 of an octave.
-            temp.Pitch = rand.Next(-100, 100) * 0.002f;
+            instance.Pitch = rand.Next(-100, 100) * 0.002f;
             // Instances are kept referenced until Update sees them stopped.
-            soundInstances.Add(temp);
+            soundInstances.Add(instance);
         }
 
         public static void Update() {
@@ -293,8 +293,8 @@ namespace ColorAssembler {
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler");
             // FileMode.Create truncates, so the file always holds exactly these seven lines in
             // this order.
-            FileStream fileStream0 = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/settings.txt", FileMode.Create);
-            StreamWriter writer = new StreamWriter(fileStream0);
+            FileStream fileStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/settings.txt", FileMode.Create);
+            StreamWriter writer = new StreamWriter(fileStream);
             writer.Write("resolutionX=" + GameServices.resolution.X + Environment.NewLine);
             writer.Write("resolutionY=" + GameServices.resolution.Y + Environment.NewLine);
             writer.Write("fullscreen=" + fullscreen + Environment.NewLine);
@@ -303,28 +303,28 @@ namespace ColorAssembler {
             writer.Write("soundVolume=" + soundVolume + Environment.NewLine);
             writer.Write("musicVolume=" + MusicVolume + Environment.NewLine);
             writer.Close();
-            fileStream0.Close();
+            fileStream.Close();
         }
         public static void LoadSettings() {
-            FileStream fileStream0 = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/settings.txt", FileMode.Open);
-            StreamReader reader = new StreamReader(fileStream0);
+            FileStream fileStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/settings.txt", FileMode.Open);
+            StreamReader reader = new StreamReader(fileStream);
 
-            int temp0;
+            int resolutionX;
             try {
                 // Remove(0, 12) strips "resolutionX=". The prefix lengths and line order must
                 // match SaveSettings exactly. A missing line makes ReadLine return null, which
                 // throws and falls back to the default.
-                temp0 = Convert.ToInt32(reader.ReadLine().Trim().Remove(0,12));
+                resolutionX = Convert.ToInt32(reader.ReadLine().Trim().Remove(0,12));
             } catch {
-                temp0 = 1280;
+                resolutionX = 1280;
             }
-            int temp1;
+            int resolutionY;
             try {
-                temp1 = Convert.ToInt32(reader.ReadLine().Trim().Remove(0, 12));
+                resolutionY = Convert.ToInt32(reader.ReadLine().Trim().Remove(0, 12));
             } catch {
-                temp1 = 720;
+                resolutionY = 720;
             }
-            GameServices.resolution = new Vector2(temp0, temp1);
+            GameServices.resolution = new Vector2(resolutionX, resolutionY);
 
             try {
                 // 11 is the length of "fullscreen=".
@@ -356,25 +356,25 @@ namespace ColorAssembler {
                 MusicVolume = 5;
             }
             reader.Close();
-            fileStream0.Close();
+            fileStream.Close();
         }
         public static void SaveProgress() {
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games");
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler");
             // Format: one Int32 for unlockedLevel, then one byte per finished level, with no
             // count.
-            FileStream fileStream0 = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/save",FileMode.Create);
-            BinaryWriter writer = new BinaryWriter(fileStream0);
+            FileStream fileStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/save",FileMode.Create);
+            BinaryWriter writer = new BinaryWriter(fileStream);
             writer.Write(unlockedLevel);
             foreach (byte level in finishedLevels) {
                 writer.Write(level);
             }
             writer.Close();
-            fileStream0.Close();
+            fileStream.Close();
         }
         public static void LoadProgress() {
-            FileStream fileStream0 = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/save", FileMode.Open);
-            BinaryReader reader = new BinaryReader(fileStream0);
+            FileStream fileStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Games/Color Assembler/save", FileMode.Open);
+            BinaryReader reader = new BinaryReader(fileStream);
             unlockedLevel = reader.ReadInt32();
             // With no count stored, every byte after the Int32 is read as a finished level until
             // end of stream.
@@ -382,7 +382,7 @@ namespace ColorAssembler {
                 finishedLevels.Add(reader.ReadByte());
             }
             reader.Close();
-            fileStream0.Close();
+            fileStream.Close();
         }
     }
 }
