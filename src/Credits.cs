@@ -93,76 +93,76 @@ namespace ColorAssembler
             // Every line scrolls up together by subtracting scroll from a fixed starting height.
             this.logo.Position = this.position + new Vector2(960 * GameServices.aspectRatio, 1180 - this.scroll);
 
-            string s1 = "Created by";
-            GameServices.spriteBatch.DrawString(this.font, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(s1).X / 2), 1080 - this.scroll), new Color(255, 255, 255));
+            string text = "Created by";
+            GameServices.spriteBatch.DrawString(this.font, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(text).X / 2), 1080 - this.scroll), new Color(255, 255, 255));
 
             this.logo.Draw();
 
-            s1 = "Design, programming, art";
-            GameServices.spriteBatch.DrawString(this.font, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(s1).X / 2), 1330 - this.scroll), new Color(255, 255, 255));
+            text = "Design, programming, art";
+            GameServices.spriteBatch.DrawString(this.font, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(text).X / 2), 1330 - this.scroll), new Color(255, 255, 255));
 
-            s1 = "Hana Kovar";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1370 - this.scroll), new Color(255, 255, 255));
+            text = "Hana Kovar";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1370 - this.scroll), new Color(255, 255, 255));
 
-            s1 = "Music, sound";
-            GameServices.spriteBatch.DrawString(this.font, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(s1).X / 2), 1530 - this.scroll), new Color(255, 255, 255));
+            text = "Music, sound";
+            GameServices.spriteBatch.DrawString(this.font, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(text).X / 2), 1530 - this.scroll), new Color(255, 255, 255));
 
-            s1 = "Oskar Brandt";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1570 - this.scroll), new Color(255, 255, 255));
+            text = "Oskar Brandt";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1570 - this.scroll), new Color(255, 255, 255));
 
             // The tester names stack 50 pixels apart starting 50 below their heading; i counts
             // rows, and the final line sits below the last one.
             int i = 1;
 
-            s1 = "Testing & feedback";
-            GameServices.spriteBatch.DrawString(this.font, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(s1).X / 2), 1730 - this.scroll), new Color(255, 255, 255));
+            text = "Testing & feedback";
+            GameServices.spriteBatch.DrawString(this.font, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(text).X / 2), 1730 - this.scroll), new Color(255, 255, 255));
 
-            s1 = "Eva Marek";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Eva Marek";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Tobias Keller";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Tobias Keller";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Lena Vogt";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Lena Vogt";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Filip Dvorsky";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Filip Dvorsky";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Irena Holub";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Irena Holub";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Klara Sedlak";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Klara Sedlak";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Pavel Urban";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Pavel Urban";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "David Moravec";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "David Moravec";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Ondra Kral N.";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Ondra Kral N.";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Zuzana Polak";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Zuzana Polak";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "Viktor Stransky";
-            GameServices.spriteBatch.DrawString(this.fontBig, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(s1).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "Viktor Stransky";
+            GameServices.spriteBatch.DrawString(this.fontBig, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.fontBig.MeasureString(text).X / 2), 1730 + (i * 50) - this.scroll), new Color(255, 255, 255));
             i++;
 
-            s1 = "www.game-studio.example";
-            GameServices.spriteBatch.DrawString(this.font, s1, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(s1).X / 2), 1880 + (i * 50) - this.scroll), new Color(255, 255, 255));
+            text = "www.game-studio.example";
+            GameServices.spriteBatch.DrawString(this.font, text, this.position + new Vector2((960 * GameServices.aspectRatio) - (this.font.MeasureString(text).X / 2), 1880 + (i * 50) - this.scroll), new Color(255, 255, 255));
         }
         #endregion
     }
