@@ -89,21 +89,21 @@ namespace ColorAssembler
             if (IsChanged() || highlightCircle2.Scale < 1.95f)
                 timer2 += (float)GameServices.time.ElapsedGameTime.TotalMilliseconds;
             //Amplia
-            highlightCircle1.Scale = 2f - (timer % 2000) / 1000;
             // Circle one shrinks from 2 to 0 every 2000 ms, and circle two grows from 0 to 2 every
             // 3500 ms. Starting timer2 at 3400 gives 3400 / 1750 ≈ 1.94, just under 1.95, so
             // circle two runs one cycle after creation.
+            highlightCircle1.Scale = 2f - (timer % 2000) / 1000;
             highlightCircle2.Scale = (timer2 % 3500) / 1750;
 
             //Resalta al estar activo
+            // Eases toward 0.8 while focused with a pending change, and toward 0 otherwise. The
+            // factor of 5 per second sets the speed, so a dt of 0.016 s closes about 8% of the gap
+            // each frame.
             if (IsFocused() && IsChanged())
                 changeHighlightIntensity += (0.8f - changeHighlightIntensity) * (float)GameServices.time.ElapsedGameTime.TotalSeconds * 5;
             else
                 changeHighlightIntensity -= changeHighlightIntensity * (float)GameServices.time.ElapsedGameTime.TotalSeconds * 5;
 
-            // Eases toward 0.8 while focused with a pending change, and toward 0 otherwise. The
-            // factor of 5 per second sets the speed, so a dt of 0.016 s closes about 8% of the gap
-            // each frame.
             base.Update(optionsPosition, update, constrain);
         }
 
